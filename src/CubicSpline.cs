@@ -105,9 +105,10 @@ public class CubicSpline {
 		FatLine ret = new FatLine(parsedCoords[0].coord, parsedCoords[maxParam].coord, 0);
 		
 		float maxRadius = 0;
-		// These start at 0 and 1, so the range can only grow beyond the chord itself.
+		// These start at the chord's ends, 0 and its length, so the range can only grow beyond the
+		// chord itself.
 		float minStart = 0;
-		float maxEnd = 1;
+		float maxEnd = ret.length;
 		
 		for(int i = 0; i < parsedCoords.Length; i++) {
 			if(i != 0) {
@@ -133,36 +134,34 @@ public class CubicSpline {
 			}
 		}
 		
-		ret.radius = maxRadius;
-		ret.start = ret.direction * minStart + parsedCoords[0].coord;
-		ret.end = ret.direction * maxEnd + parsedCoords[0].coord;
+		// A new FatLine, since its squared radius is only set on construction.
+		ret = new FatLine(ret.direction * minStart + parsedCoords[0].coord, ret.direction * maxEnd + parsedCoords[0].coord, maxRadius);
 		
 		return ret;
 	}
 	
 	/// <summary>
-	/// Copies whole segments before the cut into the first list and those from the cut onward into
-	/// the second. The cut point and its split handles are inserted into both.
+	/// Copies the nodes up to the cut's segment into the first list and the later ones into the
+	/// second. The cut point and its split handles end the first and begin the second.
 	/// </summary>
 	public CubicSpline[] CutAtParam(float param) {
 		Vector3[] insert = PointDataAt(param);
 		List<Vector3> firstSpline = new List<Vector3>();
 		List<Vector3> secondSpline = new List<Vector3>();
 		for(int i = 0; i < parsedCoords.Length; i++) {
-			if(i < (int)param) {
+			if(i <= (int)param) {
+				if(i == 0) {
+					firstSpline.Add(parsedCoords[i].coord);
+				} else {
+					firstSpline.Add(parsedCoords[i].intan);
+				}
+				firstSpline.Add(parsedCoords[i].outtan);
 				if(i + 1 > (int)param) {
 					firstSpline.Add(insert[1]);
 					firstSpline.Add(insert[0]);
-				} else {
-					if(i == 0) {
-						firstSpline.Add(parsedCoords[i].coord);
-					} else {
-						firstSpline.Add(parsedCoords[i].intan);
-					}
-					firstSpline.Add(parsedCoords[i].outtan);
 				}
 			} else {
-				if(i - 1 < (int)param) {
+				if(i - 1 == (int)param) {
 					secondSpline.Add(insert[0]);
 					secondSpline.Add(insert[2]);
 				}
@@ -174,11 +173,7 @@ public class CubicSpline {
 				}
 			}
 		}
-		CubicSpline[] returnValue = new CubicSpline[2]{new CubicSpline(), new CubicSpline()};
-		// Coords are assigned after construction, so each half's nodes stay empty until Update is
-		// called.
-		returnValue[0].coords = firstSpline.ToArray();
-		returnValue[1].coords = secondSpline.ToArray();
+		CubicSpline[] returnValue = new CubicSpline[2]{new CubicSpline(firstSpline.ToArray()), new CubicSpline(secondSpline.ToArray())};
 		
 		return returnValue;
 	}

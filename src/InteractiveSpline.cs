@@ -32,6 +32,11 @@ public class InteractiveSpline : MonoBehaviour {
 		}
 	}
 	
+	// Also on Awake, so that followers baking the rail in Start find it filled.
+	void Awake () {
+		Update();
+	}
+	
 	void Update () {
 		worldSpline.coords = new Vector3[localCoords.Length];
 		for(int i = 0; i < localCoords.Length; i++) {
