@@ -34,6 +34,7 @@ public class DemoTests {
 		RunTo(B * 3.2f);
 		Assert.True(cam.GetComponent<PartyTime>().enabled);
 		Assert.Equal(0.6f, cam.GetComponent<PartyTime>().alpha);
+		Assert.Equal(0.8f, demo.cam.cameraShake);
 		Assert.All(Enumerable.Range(1, 11), k => Assert.False(Find("CamPos" + k).renderer.enabled));
 		
 		HashSet<int> cuts = new HashSet<int>();
@@ -48,6 +49,7 @@ public class DemoTests {
 			if(flashes.Count == 0 || flashes[flashes.Count - 1] != rgb) { flashes.Add(rgb); }
 		}
 		Assert.Equal(Enumerable.Range(1, 11), cuts.OrderBy(k => k));
+		Near(cam.position, demo.flitser.transform.position);
 		Assert.Equal(new[] { "1,1,1", "1,0,0", "1,0,1", "0,0,1", "0,1,1", "0,1,0", "1,1,0", "1,0.5,0", "1,0,0" }, flashes);
 		Assert.All(demo.blood.GetComponentsInChildren<ParticleSystem>(), p => Assert.Equal(80, p.particleCount));
 		Assert.False(demo.johnnyBieber.activeSelf);
@@ -97,6 +99,7 @@ public class DemoTests {
 		Assert.Equal(1, logo.GetColor("_Color").r, 1);
 		Assert.InRange(credits.fadeout.renderer.material.GetColor("_Color").a, 0.05f, 1);
 		Assert.True(cam.GetComponent<GlobalFog>().height < 0);
+		Assert.NotEqual(0f, Find("explodingLogo").transform.GetChild(1).localPosition.magnitude);
 		
 		RunTo(Engine.realTime + 1.3f);
 		Assert.Null(Find("causticRays"));

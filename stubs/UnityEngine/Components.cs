@@ -142,8 +142,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying { get { return states.Exists(s => s.Value.enabled); } }
-
 		/// <summary>Plays the default clip: the first state made.</summary>
 		public bool Play()
 		{
