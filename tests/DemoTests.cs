@@ -9,8 +9,6 @@ public class DemoTests {
 
 	static GameObject Find(string name) { return GameObject.Find(name); }
 
-	static List<GameObject> Named(string name) { return Engine.ActiveObjects().FindAll(go => go.name == name); }
-
 	static string Spelled(GameObject shoutout) {
 		string s = "";
 		for(int i = 0; i < shoutout.transform.childCount; i++) { s += shoutout.transform.GetChild(i).gameObject.name.Replace("(Clone)", ""); }

@@ -5,8 +5,6 @@ using Xunit;
 using static Sim;
 
 public class GameTests {
-	static List<GameObject> Named(string name) { return Engine.ActiveObjects().FindAll(go => go.name == name); }
-
 	static GameObject Spawn(Player player, float x, float y) {
 		return (GameObject)Object.Instantiate(player.PooPlane, V(x, y, 0), Quaternion.identity);
 	}

@@ -15,6 +15,10 @@ static class Sim {
 		return true;
 	}
 
+	public static System.Collections.Generic.List<GameObject> Named(string name) {
+		return Engine.ActiveObjects().FindAll(go => go.name == name);
+	}
+
 	public static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f) {
 		Assert.True((expected - actual).magnitude <= tolerance, string.Format("expected ({0}, {1}, {2}) but was ({3}, {4}, {5})", expected.x, expected.y, expected.z, actual.x, actual.y, actual.z));
 	}
