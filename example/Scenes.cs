@@ -31,7 +31,8 @@ public static class Scenes {
 		return go;
 	}
 	
-	/// <summary>A rail through the nodes, each with handles two units to either side.</summary>
+	/// <summary>A rail with a pair of handles two units to either side of each point; as CubicSpline
+	/// reads the pairs, its two ends lie on the outer handles.</summary>
 	static InteractiveSpline Rail(string name, Transform parent, params Vector3[] nodes) {
 		InteractiveSpline rail = Make(name, parent).AddComponent<InteractiveSpline>();
 		rail.localCoords = new Vector3[nodes.Length * 2];
