@@ -120,7 +120,6 @@ namespace UnityEngine
 		public Camera camera { get { return gameObject.camera; } }
 		public Collider collider { get { return gameObject.collider; } }
 		public Animation animation { get { return gameObject.animation; } }
-		public string tag { get { return gameObject.tag; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
