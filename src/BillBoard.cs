@@ -1,10 +1,10 @@
 /*
- * Every frame, rotates this object using the main camera's offset from it.
+ * Every frame, turns this object to face the main camera.
  */
 using UnityEngine;
 
 public class BillBoard : MonoBehaviour {
 	void Update () {
-		transform.LookAt(Camera.mainCamera.transform.position - transform.position, Vector3.up);
+		transform.LookAt(Camera.mainCamera.transform.position, Vector3.up);
 	}
 }

@@ -190,9 +190,9 @@ public class CubicSpline {
 			float at = i * len;
 			Vector3 coord = PointAt(at);
 			Vector3 next = PointAt(at - delta);
-			Vector3 prev = PointAt(at - delta);
+			Vector3 prev = PointAt(at + delta);
 			Vector3 n = (prev - next).normalized;
-			Vector3 ncoord = coord - Vector3.Dot(n, coord - next)*n;
+			Vector3 ncoord = coord - next - Vector3.Dot(n, coord - next)*n;
 			next += ncoord;
 			prev += ncoord;
 			if(i == 0) {
@@ -200,7 +200,7 @@ public class CubicSpline {
 			} else {
 				temp.coords[i+i] = next;
 			}
-			if(i == sampleCount - 1) {
+			if(i == sampleCount) {
 				temp.coords[i+i+1] = coord;
 			} else {
 				temp.coords[i+i+1] = prev;
@@ -223,7 +223,7 @@ public class CubicSpline {
 		
 		List<Vector3> newSpline = new List<Vector3>();
 		newSpline.Add(parsedCoords[0].coord);
-		newSpline.Add(parsedCoords[0].outtan.normalized);
+		newSpline.Add(parsedCoords[0].coord + (parsedCoords[0].outtan - parsedCoords[0].coord).normalized);
 		float t0 = 0;
 		float t1 = maxParam;
 		

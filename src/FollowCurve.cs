@@ -29,10 +29,10 @@ public class FollowCurve : MonoBehaviour {
 		float t = time * _timeConversion;
 		int i = (int)t;
 		t %= 1;
+		if(_bakedRail == null || _bakedRail.parsedCoords.Length == 0) { return inRotation; }
 		// The index is the baked node at time scaled by the rail-to-baked ratio, clamped to the
 		// node range.
 		i = Mathf.Clamp(i, 0, _bakedRail.parsedCoords.Length - 1);
-		if(_bakedRail.parsedCoords.Length == 0) { return inRotation; }
 		// Moves 20% of the way on each call, smoothing the jumps between nodes.
 		transform.position = Vector3.Lerp(transform.position, _bakedRail.parsedCoords[i].coord, 0.2f);
 		return Quaternion.Slerp(inRotation, Quaternion.LookRotation(_bakedRail.parsedCoords[i].outtan - _bakedRail.parsedCoords[i].coord), tangency);

@@ -276,7 +276,7 @@ public class DemoTests {
 			Assert.All(colors, c => Assert.Equal(colors[0], c));
 			Assert.All(new[] { colors[0].r, colors[0].g, colors[0].b, colors[0].a }, v => Assert.InRange(v, 0, 254 / 255f));
 			Assert.Single(ray.GetComponentsInChildren<BillBoard>());
-			Near(((cam.position - ray.position) - ray.position).normalized, ray.forward);
+			Near((cam.position - ray.position).normalized, ray.forward);
 		}
 		Assert.NotEqual(rays.GetChild(0).GetComponent<MeshFilter>().mesh.colors[0], rays.GetChild(1).GetComponent<MeshFilter>().mesh.colors[0]);
 	}

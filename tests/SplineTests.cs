@@ -35,6 +35,22 @@ public class SplineTests {
 		Assert.True((r.parsedCoords[r.maxParam].coord - r.parsedCoords[r.maxParam - 1].coord).magnitude <= 1.01f);
 		Near(V(12, 0, 0), r.parsedCoords[r.maxParam].coord);
 		Near(V(0, 0, 0), r.parsedCoords[0].coord);
+		// Away from the origin the first handle still lies one unit along the curve.
+		CubicSpline far = new CubicSpline(new[] { V(0, 0, 5), V(2, 0, 5), V(4, 0, 5), V(6, 0, 5) });
+		Near(V(1, 0, 5), far.resampledSpline(1).parsedCoords[0].outtan);
+	}
+
+	[Fact]
+	public void BakedSpline_PassesThroughTheSamplesWithHandlesAlongTheCurve() {
+		CubicSpline s = Spline();
+		CubicSpline b = s.bakedSpline(4);
+		Assert.Equal(4, b.maxParam);
+		for(int i = 0; i <= 4; i++) {
+			Near(s.PointAt(i * 0.5f), b.PointAt(i), 0.05f);
+		}
+		for(int i = 0; i < 4; i++) {
+			Near(s.PointAt(i * 0.5f + 0.25f), b.PointAt(i + 0.5f), 0.1f);
+		}
 	}
 
 	[Fact]
