@@ -23,11 +23,7 @@ namespace UnityEngine
 		/// <summary>Components of the type on active objects, disabled ones too.</summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			List<Object> found = new List<Object>();
-			foreach (GameObject go in Engine.ActiveObjects())
-				foreach (Component c in go.components)
-					if (type.IsInstanceOfType(c)) found.Add(c);
-			return found.ToArray();
+			return Engine.Components<Component>().FindAll(type.IsInstanceOfType).ToArray();
 		}
 		public override string ToString() { return name; }
 	}
