@@ -25,7 +25,7 @@ public class CubicSpline {
 			return parsedCoords.Length - 1;
 		}
 	}
-	public float manhattanLength {
+	public float summedSqrLength {
 		get {
 			float acc = 0;
 			for(int i = 0; i < parsedCoords.Length - 1; ++i) {
@@ -49,7 +49,7 @@ public class CubicSpline {
 		// An odd trailing coord is ignored, since nodes come only from whole pairs.
 		parsedCoords = new SplineNode[coords.Length / 2];
 		
-		int nodeList = 0;
+		int nodeIndex = 0;
 		for(int i = 0; i < coords.Length - 1; i += 2) {
 			Vector3 intan  = coords[i];
 			Vector3 outtan = coords[i+1];
@@ -61,8 +61,8 @@ public class CubicSpline {
 			if(i == coords.Length - 2) {
 				outtan = outtan + (outtan-intan);
 			}
-			parsedCoords[nodeList] = new SplineNode(intan, outtan);
-			nodeList++;
+			parsedCoords[nodeIndex] = new SplineNode(intan, outtan);
+			nodeIndex++;
 		}
 	}
 	
@@ -128,9 +128,9 @@ public class CubicSpline {
 			if(i != 0 && i != maxParam) {
 				maxRadius = Mathf.Max(maxRadius, ret.DistanceToPoint(parsedCoords[i].coord));
 				
-				float farAlongOuttan = ret.DistanceAlongLine(parsedCoords[i].coord);
-				minStart = Mathf.Min(farAlongOuttan, minStart);
-				maxEnd = Mathf.Max(farAlongOuttan, maxEnd);
+				float farAlongCoord = ret.DistanceAlongLine(parsedCoords[i].coord);
+				minStart = Mathf.Min(farAlongCoord, minStart);
+				maxEnd = Mathf.Max(farAlongCoord, maxEnd);
 			}
 		}
 		
@@ -173,9 +173,7 @@ public class CubicSpline {
 				}
 			}
 		}
-		CubicSpline[] returnValue = new CubicSpline[2]{new CubicSpline(firstSpline.ToArray()), new CubicSpline(secondSpline.ToArray())};
-		
-		return returnValue;
+		return new CubicSpline[2]{new CubicSpline(firstSpline.ToArray()), new CubicSpline(secondSpline.ToArray())};
 	}
 	
 	public CubicSpline bakedSpline(int sampleCount) {
@@ -183,27 +181,27 @@ public class CubicSpline {
 		temp.coords = new Vector3[sampleCount + sampleCount + 2];
 		// Samples evenly in parameter: maxParam 4 with 8 samples evaluates at 0, 0.5 and so on up
 		// to 4, writing two coords per sample.
-		float len = (float)maxParam / (float)sampleCount;
+		float len = (float)maxParam / sampleCount;
 		float delta = len / 3.0f;
 		
 		for(int i = 0; i <= sampleCount; i++) {
 			float at = i * len;
 			Vector3 coord = PointAt(at);
-			Vector3 next = PointAt(at - delta);
-			Vector3 prev = PointAt(at + delta);
-			Vector3 n = (prev - next).normalized;
-			Vector3 ncoord = coord - next - Vector3.Dot(n, coord - next)*n;
-			next += ncoord;
+			Vector3 prev = PointAt(at - delta);
+			Vector3 next = PointAt(at + delta);
+			Vector3 n = (next - prev).normalized;
+			Vector3 ncoord = coord - prev - Vector3.Dot(n, coord - prev)*n;
 			prev += ncoord;
+			next += ncoord;
 			if(i == 0) {
 				temp.coords[i+i] = coord;
 			} else {
-				temp.coords[i+i] = next;
+				temp.coords[i+i] = prev;
 			}
 			if(i == sampleCount) {
 				temp.coords[i+i+1] = coord;
 			} else {
-				temp.coords[i+i+1] = prev;
+				temp.coords[i+i+1] = next;
 			}
 		}
 		
@@ -211,14 +209,14 @@ public class CubicSpline {
 		return temp;
 	}
 	
-	private const int MAXITERPERSAPLE = 250;
+	private const int MAXITERPERSAMPLE = 250;
 	public CubicSpline resampledSpline(float sampleSpacing) {
 		// Bisects the parameter between the last accepted sample and the end until a point lies
 		// sampleSpacing away, within tolerance. That point is added with handles one unit toward
 		// its split points. The search restarts for each sample and gives up after 250 steps
 		// without a match. It finishes once the end node is within spacing.
 		if(parsedCoords.Length == 0) { return new CubicSpline(); }
-		float err = 0.0025000002f;
+		float err = 0.05f * 0.05f;
 		float err2 = sampleSpacing * sampleSpacing;
 		
 		List<Vector3> newSpline = new List<Vector3>();
@@ -231,7 +229,7 @@ public class CubicSpline {
 		Vector3 prevCoord = newSpline[0];
 		Vector3[] maxValue = parsedCoords[parsedCoords.Length - 1].data;
 		int iter = 0;
-		while(iter < MAXITERPERSAPLE) {
+		while(iter < MAXITERPERSAMPLE) {
 			iter++;
 			Vector3[] newCoords = PointDataAt(t2);
 			float sqrmag = (prevCoord - newCoords[0]).sqrMagnitude;
@@ -264,7 +262,7 @@ public class CubicSpline {
 		// Returns sampleCount plus one points, evenly spaced in parameter, or none for zero.
 		if(sampleCount == 0) { return new Vector3[0]; }
 		Vector3[] temp = new Vector3[sampleCount + 1];
-		float len = (float)maxParam / (float)sampleCount;
+		float len = (float)maxParam / sampleCount;
 		for(int i = 0; i <= sampleCount; i++) {
 			float at = i * len;
 			temp[i] = PointAt(at);
@@ -275,7 +273,7 @@ public class CubicSpline {
 	public Vector3[] resampledPoints(float sampleSpacing) {
 		// Uses the same bisection search as resampledSpline but keeps only the points, closing
 		// with the end node.
-		float err = 0.0025000002f;
+		float err = 0.05f * 0.05f;
 		float err2 = sampleSpacing * sampleSpacing;
 		
 		List<Vector3> newSpline = new List<Vector3>();
@@ -287,7 +285,7 @@ public class CubicSpline {
 		Vector3 prevCoord = newSpline[0];
 		Vector3 maxValue = parsedCoords[parsedCoords.Length - 1].coord;
 		int iter = 0;
-		while(iter < MAXITERPERSAPLE) {
+		while(iter < MAXITERPERSAMPLE) {
 			iter++;
 			Vector3 newCoord = PointAt(t2);
 			float sqrmag = (prevCoord - newCoord).sqrMagnitude;

@@ -15,7 +15,7 @@ public class InteractiveSpline : MonoBehaviour {
 		get {
 			// Scales the summed squared node distances by detailPerUnit, floored at 0.01, and
 			// truncates the result.
-			return (int)(worldSpline.manhattanLength * Mathf.Max(0.01f,detailPerUnit));
+			return (int)(worldSpline.summedSqrLength * Mathf.Max(0.01f,detailPerUnit));
 		}
 	}
 	
