@@ -4,7 +4,7 @@ public class Demoscene : TimedEvents
 {
 	const float BLOCKTIME = 3.38028f;
 	const float HALFTIME = BLOCKTIME/2f;
-	const float GANG = 3.38028f/8;
+	const float GANG = BLOCKTIME/8;
 	public DemoCamera cam;
 	public GameObject LogoPlane;
 	public GameObject johnnyBieber;
@@ -224,18 +224,17 @@ public class Demoscene : TimedEvents
 		Quaternion rot = tunnelParentShoutouts.rotation;
 		GameObject spawnedText = Instantiate(shoutoutPrefab, pos, rot) as GameObject;
 		
-		int l = text.Length;
 		float totalSize = 0f;
-		for (int i = 0; i < l; i+=1) {
-			int textIndex = text[i]-97;
+		for (int i = 0; i < text.Length; i+=1) {
+			int textIndex = text[i]-'a';
 			
 			if (textIndex >= 0) {
-				GameObject ttemp = Instantiate(letters[textIndex]) as GameObject;
-				totalSize -= ttemp.transform.GetChild(0).renderer.bounds.size.x;
-				ttemp.transform.parent = spawnedText.transform;
-				ttemp.transform.localPosition = new Vector3(totalSize, 0f, 0f);
-				ttemp.transform.localScale = Vector3.one;
-				ttemp.transform.localRotation = Quaternion.identity;
+				GameObject letter = Instantiate(letters[textIndex]) as GameObject;
+				totalSize -= letter.transform.GetChild(0).renderer.bounds.size.x;
+				letter.transform.parent = spawnedText.transform;
+				letter.transform.localPosition = new Vector3(totalSize, 0f, 0f);
+				letter.transform.localScale = Vector3.one;
+				letter.transform.localRotation = Quaternion.identity;
 			} else {
 				totalSize -= 5f;
 			}
