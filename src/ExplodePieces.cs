@@ -65,10 +65,10 @@ public class ExplodePieces : MonoBehaviour {
 			// A random unit direction, scaled on each axis by one magnitude drawn between minForce
 			// and maxForce; with the defaults, a draw of 0.5 scales each axis by 6.
 			direction[i] = new Vector3(Random.Range(-1.0f,1.0f), Random.Range(-1.0f,1.0f), Random.Range(-1.0f,1.0f)).normalized;
-			Vector3 biDirection = maxForce - minForce;
-			float thisDirection = Random.Range(0.0f, 1.0f);
-			Vector3 acceptedRange = biDirection * thisDirection + minForce;
-			direction[i] = new Vector3(direction[i].x * acceptedRange.x, direction[i].y * acceptedRange.y, direction[i].z * acceptedRange.z);
+			Vector3 forceRange = maxForce - minForce;
+			float forceFraction = Random.Range(0.0f, 1.0f);
+			Vector3 force = forceRange * forceFraction + minForce;
+			direction[i] = new Vector3(direction[i].x * force.x, direction[i].y * force.y, direction[i].z * force.z);
 		}
 	}
 	
@@ -139,10 +139,6 @@ public class ExplodePieces : MonoBehaviour {
 				// Moves by sqrt of time along the direction plus gravity times time; at local time
 				// 4 that is 2 times the direction plus 4 times the scaled gravity.
 				newPos += direction[i] * Mathf.Sqrt(localTime) + Physics.gravity * localTime * gravityScale;
-				RaycastHit hit;
-				Vector3 pos = children[i].renderer.bounds.center;
-				Vector3 delta = newPos - children[i].localPosition;
-				float mag = delta.magnitude;
 			}
 			
 			// Written every frame, so a non-positive local time returns the shard to its base
