@@ -16,7 +16,7 @@ public class FollowCurve : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		_bakedRail = rail.worldSpline.resampledSpline(rail.arcLength / (float)rail.gizmoSteps);
+		_bakedRail = rail.worldSpline.resampledSpline(rail.arcLength / rail.gizmoSteps);
 		_timeConversion = _bakedRail.maxParam / rail.worldSpline.maxParam;
 	}
 	

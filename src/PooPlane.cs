@@ -39,7 +39,7 @@ public class PooPlane : MonoBehaviour
 	
 	public void Remove()
 	{
-		GameObject expl = Instantiate(explosie, transform.position, Quaternion.identity) as GameObject;
+		Instantiate(explosie, transform.position, Quaternion.identity);
 		Destroy(gameObject);
 	}
 }

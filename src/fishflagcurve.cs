@@ -19,7 +19,7 @@ public class fishflagcurve : MonoBehaviour {
 	public float playbackSpeed = 1;
 	
 	void Start () {
-		_bakedRail = rail.worldSpline.resampledSpline(rail.arcLength / (float)rail.gizmoSteps);
+		_bakedRail = rail.worldSpline.resampledSpline(rail.arcLength / rail.gizmoSteps);
 		// Ratio that maps a rail parameter to an index into the baked nodes.
 		_timeConversion = _bakedRail.maxParam / rail.worldSpline.maxParam;
 		_time = time;
@@ -27,7 +27,7 @@ public class fishflagcurve : MonoBehaviour {
 	
 	void Update () {
 		if(Application.isEditor) {
-			_bakedRail = rail.worldSpline.resampledSpline(rail.arcLength / (float)rail.gizmoSteps);
+			_bakedRail = rail.worldSpline.resampledSpline(rail.arcLength / rail.gizmoSteps);
 			_timeConversion = _bakedRail.maxParam / rail.worldSpline.maxParam;
 		}
 		_time += Time.deltaTime * playbackSpeed;
