@@ -17,8 +17,8 @@ public class TimedLight : MonoBehaviour {
 		float time = music.time;
 		int beat = Mathf.FloorToInt(time/intervalTime);
 		
-		int llabeat = (beat%3)+1;
-		if(llabeat == toggleOffBeat){
+		int cycleBeat = (beat%3)+1;
+		if(cycleBeat == toggleOffBeat){
 			//Turn light off
 			GetComponentInChildren<Light>().enabled = false;
 		}else{

@@ -16,7 +16,7 @@ public class start : MonoBehaviour {
 	/// </summary>
 	protected Vector4 _endLogoDeform = new Vector4(0, 0 ,1, 1);
 	protected Material _endBlackness;
-	protected bool _kuuuut;
+	protected bool _raysHidden;
 	public Transform[] _points;
 	public GameObject fadeout;
 	
@@ -47,14 +47,14 @@ public class start : MonoBehaviour {
 				transform.position = f.rail.worldSpline.PointAt(0);
 				transform.LookAt(f.rail.worldSpline.PointAt(0.05f));
 				
-				Animation an = GameObject.Find("attractor").GetComponent<Animation>();
-				Animation an1 = GetComponent<Animation>();
-				an1.enabled = true;
-				an.enabled = true;
-				an1["CredCam"].speed = 2;
-				an["explosion"].speed = 2;
-				an1.Play();
-				an.Play();
+				Animation attractorAnimation = GameObject.Find("attractor").GetComponent<Animation>();
+				Animation cameraAnimation = GetComponent<Animation>();
+				cameraAnimation.enabled = true;
+				attractorAnimation.enabled = true;
+				cameraAnimation["CredCam"].speed = 2;
+				attractorAnimation["explosion"].speed = 2;
+				cameraAnimation.Play();
+				attractorAnimation.Play();
 			}
 		} else if(_on == 2) {
 			if(_time > 29) {
@@ -78,10 +78,10 @@ public class start : MonoBehaviour {
 				// lower fog so the player can see
 				GetComponent<GlobalFog>().height -= 0.5f;
 			} else if(_time > 27) {
-				if(!_kuuuut) {
+				if(!_raysHidden) {
 					// This guard is needed because GameObject.Find does not return inactive
 					// objects.
-					_kuuuut = true;
+					_raysHidden = true;
 					// stop caustic rays from lighting fog; scientifically incorrect but aesthetically pleasing
 					GameObject rays = GameObject.Find("causticRays");
 					rays.SetActive(false);
